@@ -41,7 +41,7 @@ namespace BririDex.Shared.Core.Geolocation.XamarinEssentials
             {
                 // GetLocationAsync may return null when no fix is available. The pass then changes
                 // nothing but still reports success.
-                Location oLocation = await Geolocation.GetLocationAsync(new GeolocationRequest(GeolocationAccuracy.High));
+                global::Xamarin.Essentials.Location oLocation = await global::Xamarin.Essentials.Geolocation.GetLocationAsync(new GeolocationRequest(GeolocationAccuracy.High));
  
 
                 if (oLocation != null)

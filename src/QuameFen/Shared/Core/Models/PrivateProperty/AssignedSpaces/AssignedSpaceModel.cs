@@ -110,12 +110,12 @@ namespace QuameFen.Shared.Core.Models.PrivateProperty.AssignedSpaces
 
                 // Only Undefined and SpaceDescending select the by-space query. Every other order
                 // goes to the by-licence query.
-                Boolean bSortBySpace = assignedSpaceSortOrder == AssignedSpaceSortOrder.Undefined ||
+                Boolean bSortBySpace = assignedSpaceSortOrder == AssignedSpaceSortOrder.SpaceAscending ||
                     assignedSpaceSortOrder == AssignedSpaceSortOrder.SpaceDescending;
 
                 // Only Undefined and LicensePlateAscending request ascending order. Every other
                 // order is passed as descending to whichever query was chosen.
-                Boolean bSortAscending = assignedSpaceSortOrder == AssignedSpaceSortOrder.Undefined ||
+                Boolean bSortAscending = assignedSpaceSortOrder == AssignedSpaceSortOrder.SpaceAscending ||
                     assignedSpaceSortOrder == AssignedSpaceSortOrder.LicensePlateAscending;
 
                 Logger.Trace($"[AssignedSpaceModel:GetAssignedSpaces] sortBySpace={bSortBySpace}, sortAscending={bSortAscending}, assignedSpaceSortOrder={assignedSpaceSortOrder}");
