@@ -395,6 +395,8 @@ namespace Android.Views
 
 		public void Draw(Canvas canvas)
 		{
+			// As on Android: the background first, then the view's own drawing.
+			if (BackgroundColor.A != 0) canvas.DrawColor(BackgroundColor);
 			OnDraw(canvas);
 		}
 
@@ -490,6 +492,17 @@ namespace Android.Views
 		}
 
 		public int IndexOfChild(View child) { return m_oChildren.IndexOf(child); }
+
+		/// <summary>As on Android, a touch goes first to the topmost shown child under the point; if none takes it, to the group.</summary>
+		public override bool DispatchTouchEvent(MotionEvent e)
+		{
+			for (int i = m_oChildren.Count - 1; i >= 0; i--)
+			{
+				View oChild = m_oChildren[i];
+				if (oChild.Visibility == ViewStates.Visible && e.GetX() >= 0 && e.GetY() >= 0 && e.GetX() < oChild.Width && e.GetY() < oChild.Height && oChild.DispatchTouchEvent(e)) return true;
+			}
+			return base.DispatchTouchEvent(e);
+		}
 
 		public virtual void AddView(View child) { AddView(child, -1); }
 		public void AddView(View child, LayoutParams @params) { child.LayoutParameters = @params; AddView(child, -1); }

@@ -273,7 +273,7 @@ namespace BririDex.Shared.Droid.UI
 		//-------------------------------------------------------------------
 		// GetTextViewValue
 		//-------------------------------------------------------------------
-		protected string GetTextViewValue(int iResourceID, string sDefault, bool onlyIfShown = false)
+		protected string GetTextViewValue(int iResourceID, string sDefault = "", bool onlyIfShown = false)
 		{
 			// These helpers work on the fragment's View, which is null before OnCreateView and
 			// after OnDestroyView.

@@ -88,6 +88,7 @@ namespace QuameFen.LotManager.Droid.App
             TinyIoCContainer.Current.Register<PendingModel>().AsSingleton();
             TinyIoCContainer.Current.Register<InventoryCheckModel>().AsSingleton();
             TinyIoCContainer.Current.Register<QuameFen.Shared.Core.Models.LotManager.VehicleConditionModel>().AsSingleton();
+            TinyIoCContainer.Current.Register<QuameFen.Shared.Core.Models.LotManager.Discharge.DischargeModel>().AsSingleton();
             // Registered without a lifetime call, so TinyIoC's default for interface-to-type
             // registrations applies.
             TinyIoCContainer.Current.Register<IPermissionManagerService, PermissionManagerService>();

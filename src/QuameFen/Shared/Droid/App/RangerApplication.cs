@@ -28,6 +28,7 @@ namespace QuameFen.Shared.Droid.App
 		{
 			base.OnCreate();
 			Logger.Trace("[RangerApplication:OnCreate]");
+			TinyIoCContainer.Current.Register<BririDex.Shared.Core.UI.Alert.IAlertManager<QuameFen.Shared.Core.UI.Alert.RangerAlertType>>(new QuameFen.Shared.Droid.UI.Alert.RangerAlertManager());
 			
 		    // Installs a VM policy built with no detections, so no StrictMode VM checks stay
 		    // active for the process.

@@ -247,6 +247,7 @@ namespace QuameFen.LotManager.Droid.UI.InventoryCheck
 			}
 			catch (ArgumentException e)
 			{
+				oCreateCheckRequest = null;
 				new AlertDialog.Builder(Activity)
 					.SetTitle("Save Error")
 					.SetMessage(e.Message)

@@ -191,6 +191,7 @@ namespace QuameFen.LotManager.Droid.UI.InventoryCheck
 			}
 			catch (ArgumentException e)
 			{
+				oVehicle = null;
 				new AlertDialog.Builder(Activity)
 					.SetTitle("Confirm Error")
 					.SetMessage(e.Message)

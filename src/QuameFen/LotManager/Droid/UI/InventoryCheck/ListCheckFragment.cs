@@ -112,7 +112,7 @@ namespace QuameFen.LotManager.Droid.UI.InventoryCheck
                             await TinyIoCContainer.Current.Resolve<InventoryCheckModel>().UISearchResultSelectedHandler(oSearchResult);
 
                             Intent intent = new Intent(Activity, typeof(QueryActivity));
-                            intent.PutExtra("SearchMode", (int)SearchModeEnum.QUERY_MODE_CHECK);
+                            intent.PutExtra("SearchMode", (int)SearchMode.InventoryCheck);
                             StartActivity(intent);
                         }
                     }

@@ -49,8 +49,8 @@ namespace QuameFen.LotManager.Droid.UI.Search
 		{
 		    Logger.Trace("[QueryActivity:UfInitializeScreen]");
             ActionBar.Title = Resources.GetString(Resource.String.search_query_activity_title);
-            // An intent with no mode extra falls back to DownList.
-            SearchMode = (SearchMode)Intent.GetIntExtra(QueryActivity.INTENT_QUERY_SEARCH_MODE, (int)(SearchMode.DownList));
+            // An intent with no mode extra falls back to Search.
+            SearchMode = (SearchMode)Intent.GetIntExtra(QueryActivity.INTENT_QUERY_SEARCH_MODE, (int)(SearchMode.Search));
             Logger.Trace("[QueryActivity:UfInitializeScreen] SearchMode=" + SearchMode.ToString());
             SetContentView(Resource.Layout.search_query);
 		}

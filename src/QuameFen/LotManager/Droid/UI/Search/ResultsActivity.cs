@@ -44,8 +44,8 @@ namespace QuameFen.LotManager.Droid.UI.Search
 		{
 		    Logger.Trace("[ResultsActivity:UfInitializeScreen]");
             ActionBar.Title = Resources.GetString(Resource.String.search_results_activity_title);
-            // An intent with no mode extra falls back to DownList.
-            SearchMode = (SearchMode)Intent.GetIntExtra(ResultsActivity.INTENT_RESULTS_SEARCH_MODE, (int)(SearchMode.DownList));
+            // An intent with no mode extra falls back to Search.
+            SearchMode = (SearchMode)Intent.GetIntExtra(ResultsActivity.INTENT_RESULTS_SEARCH_MODE, (int)(SearchMode.Search));
             Logger.Trace("[ResultsActivity:UfInitializeScreen] SearchMode=" + SearchMode.ToString());
 
             SetContentView(Resource.Layout.search_results);

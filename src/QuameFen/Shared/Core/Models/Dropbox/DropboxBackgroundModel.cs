@@ -809,7 +809,7 @@ namespace QuameFen.Shared.Core.Models.Dropbox
         }
 
         /// <summary>
-        /// Only the Storage type carries a job ID. Violation and Document types carry the offline
+        /// The Storage and VEHICLE types carry the job ID. Violation and Document types carry the offline
         /// ID when one is set, otherwise the violation ID, but never both. All other types carry
         /// neither. Returns "" on any failure.
         /// </summary>
@@ -828,7 +828,7 @@ namespace QuameFen.Shared.Core.Models.Dropbox
                 oDropNetInitializer.SessionID = SessionID;
                 oDropNetInitializer.FileType = eFileType;
 
-                if (eFileType == CloudFileName.CloudFileNameTypeEnum.Storage)
+                if (eFileType == CloudFileName.CloudFileNameTypeEnum.Storage || eFileType == CloudFileName.CloudFileNameTypeEnum.VEHICLE)
                 {
                     oDropNetInitializer.JobID = StorageJobID;
                 }

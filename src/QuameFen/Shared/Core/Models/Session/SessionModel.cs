@@ -1,8 +1,10 @@
 using BririDex.Shared.Core.Diagnostics;
 using BririDex.Shared.Core.Utilities;
 using QuameFen.Shared.Core.Database;
+using QuameFen.Shared.Core.Database.Common.AppEvents;
 using QuameFen.Shared.Core.Database.VehicleMakesModels;
 using QuameFen.Shared.Core.Messenger;
+using QuameFen.Shared.Core.Models.AppEvents;
 using QuameFen.Shared.Core.Models.Common;
 using QuameFen.Shared.Core.WebServices.Common;
 using QuameFen.Shared.Core.WebServices.LotManager.ListVehicleMakesAndModels;
@@ -134,6 +136,7 @@ namespace QuameFen.Shared.Core.Models.Session
                 Logger.Trace("[SessionModel:ExecuteLogin] oMakesResult.Success=" + oMakesResult.Success.ToString());
 
                 PublishSessionEvent(SessionEvent.Login);
+                await new AppEventModel().Add("Login", "User " + sUserName + " logged in, session " + oLoginResult.Result.SessionID.ToString(), AppEventCategoryType.Session, AppEventPriorityType.Informative);
             }
 
             // The caller needs only the outcome, so that is copied into a plain ExecuteResult

@@ -100,10 +100,10 @@ namespace QuameFen.Shared.Droid.Integration.Camera
             // Publishing is not awaited, so listeners may run after Launch returns.
             eMessage.PublishAsync();
 
-            // m_sFilename is never set on this path, so DropboxUpload only nudges the uploader and
-            // queues nothing by name; the moved file is left for the uploader to find in the
-            // upload folder.
+            // DropboxUpload queues the moved file by name and nudges the uploader.
+            m_sFilename = sFileName;
             DropboxUpload();
+            m_sFilename = null;
             bSuccess = true;
           }
         }

@@ -28,7 +28,7 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
 
             ActionBar.Title = Resources.GetString(Resource.String.vehicle_location_edit_activity_title);
 
-            SetContentView(Resource.Layout.Vehicle_Location_Edit);
+            SetContentView(Resource.Layout.vehicle_location_edit_container);
         }
 
         /// <summary>

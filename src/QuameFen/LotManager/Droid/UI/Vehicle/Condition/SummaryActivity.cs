@@ -19,7 +19,6 @@ using BririDex.Shared.Core.CodeTables;
 using QuameFen.Shared.Core.Models.Common;
 using TinyIoC;
 using QuameFen.Shared.Core.Network;
-using BririDex.Shared.Droid.UI.Fragment.Navigation;
 using BririDex.Shared.Core.UI.Fragment.Navigation;
 using System;
 using BririDex.Shared.Core.Utilities;

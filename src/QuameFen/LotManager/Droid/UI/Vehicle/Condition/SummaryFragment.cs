@@ -11,6 +11,7 @@ using BririDex.Shared.Core.Diagnostics;
 using BririDex.Shared.Core.UI.ViewCoordination;
 using QuameFen.Shared.Core.CodeTables;
 using QuameFen.Shared.Core.Models.LotManager;
+using QuameFen.Shared.Core.Models.Types;
 using TinyIoC;
 using System.Threading.Tasks;
 using QuameFen.Shared.Core.Utilities;
@@ -98,9 +99,9 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
                 CodeTableElement<string, long> oDamageLevel = oCodeTableDamageLevel.Match(VehicleOverallDamageLevelCodeTable.MapOverallDamageLevel(oSelectedVehicle.OverallDamageLevel));
                 string sDamageLevel = oDamageLevel == null ? "" : oDamageLevel.Display;
 
-                SetTextViewValue(Resource.Id.textBoxSummaryDataAssessement, sAssessment, evToggleEmptyGroup: false);
-                SetTextViewValue(Resource.Id.textBoxSummaryDataDrivable, sDrivable, evToggleEmptyGroup: false);
-                SetTextViewValue(Resource.Id.textBoxSummaryDataDamageLevel, sDamageLevel, evToggleEmptyGroup: false);
+                SetTextViewValue(Resource.Id.textBoxSummaryDataAssessement, sAssessment);
+                SetTextViewValue(Resource.Id.textBoxSummaryDataDrivable, sDrivable);
+                SetTextViewValue(Resource.Id.textBoxSummaryDataDamageLevel, sDamageLevel);
             }
 
         }

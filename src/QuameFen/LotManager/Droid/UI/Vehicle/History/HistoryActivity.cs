@@ -35,7 +35,7 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.History
 
 			// The screen's content comes entirely from this layout, since the populate, pause and
 			// cleanup hooks below only log.
-			SetContentView(Resource.Layout.vehicle_history);
+			SetContentView(Resource.Layout.vehicle_history_container);
 
 		}
 

@@ -56,7 +56,7 @@ public class HoldFragment : BaseFragment
         Logger.Trace("[HoldFragment:UfInitializeForm]");
 
         // ReSharper disable once UnusedVariable
-        RangerActivityIndicatorBuilder oIndicatorBuilder = new(View!).SetTopLabel("Searching").SetBottomLabel("Please Wait...");
+        RangerActivityIndicatorBuilder oIndicatorBuilder = new RangerActivityIndicatorBuilder(View!).SetTopLabel("Searching").SetBottomLabel("Please Wait...");
 
         // Content and activity groups are registered so ShowGroup can show one and hide the other.
         m_oViewCoordinator.PlatformNavigation = new AndroidNavigation()

@@ -9,6 +9,7 @@ using BririDex.Shared.Droid.UI;
 using BririDex.Shared.Droid.UI.ViewCoordination;
 using BririDex.Shared.Core.Diagnostics;
 using BririDex.Shared.Core.UI.ViewCoordination;
+using QuameFen.Shared.Core.Models.Common;
 using QuameFen.Shared.Core.Models.LotManager;
 using QuameFen.Shared.Core.Models.LotManager.Vehicle.Location;
 using QuameFen.Shared.Core.Models.Types;
@@ -139,8 +140,8 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Location
                 // the list is loaded.
                 await m_oLotListManager.Populate(new Lot { ID = m_oSelectedVehicle.LotID });
 
-                SetTextViewValue(Resource.Id.textBoxEditLocationRow, m_oSelectedVehicle.LotRow, evToggleEmptyGroup: false);
-                SetTextViewValue(Resource.Id.textBoxEditLocationSlot, m_oSelectedVehicle.LotSlot, evToggleEmptyGroup: false);
+                SetTextViewValue(Resource.Id.textBoxEditLocationRow, m_oSelectedVehicle.LotRow);
+                SetTextViewValue(Resource.Id.textBoxEditLocationSlot, m_oSelectedVehicle.LotSlot);
             }
 
             Logger.Trace("[EditLocationFragment:UfPopulateForm] Complete");
@@ -197,8 +198,8 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Location
                 {
                     JobID = m_oSelectedVehicle.JobID,
                     LotID = m_oLotListManager.GetSelected().ID,
-                    Row = GetTextViewValue(Resource.Id.textBoxEditLocationRow, "", evToggleEmptyGroup: false),
-                    Slot = GetTextViewValue(Resource.Id.textBoxEditLocationSlot, "", evToggleEmptyGroup: false),
+                    Row = GetTextViewValue(Resource.Id.textBoxEditLocationRow, ""),
+                    Slot = GetTextViewValue(Resource.Id.textBoxEditLocationSlot, ""),
                     Barcode = m_oSelectedVehicle.Barcode
                 };
                 

@@ -153,20 +153,6 @@ namespace QuameFen.Shared.Core.Models.Dropbox.Upload
                     return false;
                 }
 
-                // A picture named without a job or violation (e.g. VEHICLE) belongs to the job
-                // selected now, the one whose pictures are shown and reported to the host. The file
-                // is renamed first, so a retry keeps that job.
-                var sStorageJobID = oModel.StorageJobID;
-                if ((oFileName.JobId.Length == 0) && (oFileName.ViolationId.Length == 0) &&
-                    !string.IsNullOrEmpty(sStorageJobID))
-                {
-                    oFileName = new CloudFileName(oFileName.FileType, oFileName.CompanyId, oFileName.SessionId,
-                        oFileName.MasterJobId, sStorageJobID, oFileName.CreateDate, oFileName.Sequence,
-                        oFileName.Abbreviation, oFileName.ViolationId, "");
-                    oFile.Rename(oFileName.getFilename());
-                    Logger.Trace("[DropboxUploadManager:UploadFile] Renamed to " + oFile.Name);
-                }
-
                 byte[] oData;
                 // FileShare.None fails while a writer still has the file open
                 using (var oStream = new FileStream(oFile.FullName, FileMode.Open, FileAccess.Read, FileShare.None))

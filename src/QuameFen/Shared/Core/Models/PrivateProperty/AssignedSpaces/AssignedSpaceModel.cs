@@ -108,12 +108,12 @@ namespace QuameFen.Shared.Core.Models.PrivateProperty.AssignedSpaces
             {
                 var assignedSpaceSortOrder = await GetAssignedSpaceListSortOrder();
 
-                // Only Undefined and SpaceDescending select the by-space query. Every other order
+                // Only SpaceAscending and SpaceDescending select the by-space query. Every other order
                 // goes to the by-licence query.
                 Boolean bSortBySpace = assignedSpaceSortOrder == AssignedSpaceSortOrder.SpaceAscending ||
                     assignedSpaceSortOrder == AssignedSpaceSortOrder.SpaceDescending;
 
-                // Only Undefined and LicensePlateAscending request ascending order. Every other
+                // Only SpaceAscending and LicensePlateAscending request ascending order. Every other
                 // order is passed as descending to whichever query was chosen.
                 Boolean bSortAscending = assignedSpaceSortOrder == AssignedSpaceSortOrder.SpaceAscending ||
                     assignedSpaceSortOrder == AssignedSpaceSortOrder.LicensePlateAscending;

@@ -1,0 +1,27 @@
+using BririDex.Shared.Core.Diagnostics;
+using QuameFen.Shared.Core.WebServices.Common;
+
+namespace QuameFen.Shared.Core.WebServices.LotManager.AddVehicle
+{
+    public class AddVehicleRequestPayload : RangerRequestPayload
+    {
+        public long SessionID { get; set; }
+        public long LotID { get; set; }
+        public string Barcode { get; set; }
+        public string Year { get; set; }
+        public string Color { get; set; }
+        public string Make { get; set; }
+        public string Model { get; set; }
+        public string VIN { get; set; }
+        public string LicensePlate { get; set; }
+        public string LicensePlateState { get; set; }
+        public string Notes { get; set; }
+
+
+        public AddVehicleRequestPayload()
+            : base()
+        {
+            Logger.Trace("[AddVehicleRequestPayload:AddVehicleRequestPayload]");
+        }
+    }
+}
