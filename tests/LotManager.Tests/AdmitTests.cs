@@ -30,6 +30,21 @@ namespace LotManager.Tests
         }
 
         [Fact]
+        public void EditFromAdmitOpensTheHubAndTheEditedBarcodeComesBack()
+        {
+            App.LoggedIn();
+            string sScreen = App.Do("tap ranger_fragment_main_list 0", "wait 5002");
+            App.Do("tap Admit_Pending_Fragment_Content " + App.RowOf(sScreen, "5002"), "wait AdmitActivity", "menu Admit_Admit_Fragment_Edit",
+                "wait Vehicle - 2019 Black Ford F-150", "tap vehicle_category_fragment_list 2", "wait DescriptionActivity");
+            App.Do("tap edit", "pause", "type barcode LM5552", "tap save", "wait LM5552");
+            Assert.Contains("\"LM5552\"", App.Do("pause", "back", "pause", "back", "wait AdmitActivity"));
+
+            App.Do("tap Admit_Admit_Fragment_Button_Admit", "wait MainActivity");
+            Assert.Equal(JobStatus.STORED, App.Server.State.FindJob(5002).Status);
+            Assert.Equal("LM5552", App.Server.State.FindJob(5002).Barcode);
+        }
+
+        [Fact]
         public void AdmitWithoutABarcodeShowsTheAdmitError()
         {
             App.LoggedIn();

@@ -34,6 +34,26 @@ namespace LotManager.Tests
         }
 
         [Fact]
+        public void EditFromDischargeOpensTheHubOnThatVehicle()
+        {
+            lock (App.Server.State.SyncRoot)
+            {
+                App.Server.State.Jobs.Add(new JobData { JobID = 4099, Status = JobStatus.STORED, LotID = 101, Barcode = "LM4099",
+                    VehicleYear = 2016, VehicleColor = "Tan", VehicleMake = "Subaru", VehicleModel = "Outback", VehicleLicense = "2EDT099" });
+            }
+            App.LoggedIn();
+            OpenDischarge("LM4099");
+            App.Do("menu discharge_menu_list_edit", "wait Vehicle - 2016 Tan Subaru Outback", "tap vehicle_category_fragment_list 2", "wait 2EDT099");
+            App.Do("pause", "back", "pause", "back", "wait DischargeActivity", "menu discharge_menu_list_signature", "wait SignatureActivity",
+                "draw SignatureLinearLayout 20,20 60,40", "menu MenuItem_Signature_Edit", "wait DischargeActivity");
+            TinyIoCContainer.Current.Resolve<DropboxBackgroundModel>().TickleUploader();
+            Assert.Single(App.CloudFiles("4099", "SignatureJpeg_*", 1));
+
+            App.Do("tap discharge_config_btn_discharge", "wait MainActivity");
+            Assert.Equal(JobStatus.DISCHARGED, App.Server.State.FindJob(4099).Status);
+        }
+
+        [Fact]
         public void ASignatureIsSavedAndUploadedToTheJobsCloudFolder()
         {
             App.LoggedIn();

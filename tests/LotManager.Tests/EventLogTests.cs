@@ -30,7 +30,11 @@ namespace LotManager.Tests
             App.LoggedIn();
             Assert.Contains("Harbor Towing", App.Do("start StatusActivity", "wait Picture Upload"));
             Assert.Contains("RangerAppAlertsActivity", App.Do("start RangerAppAlertsActivity", "wait RangerAppAlertsActivity"));
-            Assert.Contains("LotManager", App.Do("start LotManagerPreferenceActivity", "wait LotManagerPreferenceActivity"));
+
+            // Settings opens from the main menu.
+            App.LoggedIn();
+            Assert.Contains("LotManager", App.Do("tap ranger_fragment_main_list 4", "wait LotManagerPreferenceActivity"));
+            Assert.Contains("Admit / Pending", App.Do("pause", "back", "wait MainActivity"));
         }
     }
 }

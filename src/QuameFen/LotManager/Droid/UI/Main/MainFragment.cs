@@ -12,6 +12,7 @@ using QuameFen.LotManager.Droid.UI.Admit;
 using QuameFen.LotManager.Droid.UI.Discharge;
 using QuameFen.LotManager.Droid.UI.InventoryCheck;
 using QuameFen.LotManager.Droid.UI.Logout;
+using QuameFen.LotManager.Droid.UI.Preference;
 using QuameFen.LotManager.Droid.UI.Search;
 using QuameFen.Shared.Core.Models.LotManager;
 using QuameFen.Shared.Droid.UI.Main;
@@ -61,7 +62,6 @@ namespace QuameFen.LotManager.Droid.UI.Main
             MainListItem oListItem = ((MainListAdapter)oListView.Adapter)[e.Position];
             Logger.Trace("[MainFragment:UfInitializeForm:ItemClick] oListItem=" + oListItem);
 
-            // Settings has no case, so tapping it does nothing.
             switch ((ListOption)oListItem.Id)
             {
               case ListOption.Admit:
@@ -88,6 +88,12 @@ namespace QuameFen.LotManager.Droid.UI.Main
               case ListOption.Inventory:
                 {
                   Activity.StartActivity(typeof(ListCheckActivity));
+                }
+                break;
+
+              case ListOption.Settings:
+                {
+                  Activity.StartActivity(typeof(LotManagerPreferenceActivity));
                 }
                 break;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using TinyIoC;
 using BririDex.Shared.Core.Diagnostics;
 using BririDex.Shared.Core.Utilities;
 using QuameFen.Shared.Core.Database;
@@ -19,13 +20,6 @@ namespace QuameFen.Shared.Core.Models.LotManager
     /// </summary>
     public class PendingModel : RangerModel
     {
-        #region Members
-        /// <summary>
-        /// The job the user picked from the pending list; the admit screen reads it back.
-        /// </summary>
-        protected StorageJobSummary m_oSelectedVehicle;
-        #endregion
-
         public PendingModel()
             : base()
         {
@@ -35,28 +29,24 @@ namespace QuameFen.Shared.Core.Models.LotManager
         #region UI Handlers
 
         /// <summary>
-        /// Remembers the job picked from the pending list (also as the configuration's StorageJobID)
-        /// and announces it (JobEvent.Selected), so that files taken now are stored against it.
+        /// Hands the job picked from the pending list to the shared SearchModel, whose selected
+        /// vehicle the vehicle hub works on.
         /// </summary>
         public async Task UISearchResultSelectedHandler(StorageJobSummary oSelected)
         {
             Logger.Trace("[PendingModel:UISearchResultSelectedHandler] oSelected=" + StringUtilities.ForceString(oSelected));
 
-            m_oSelectedVehicle = oSelected;
-            if (oSelected != null)
-            {
-                await SelectJob(oSelected.JobID);
-            }
+            await TinyIoCContainer.Current.Resolve<SearchModel>().UISearchResultSelectedHandler(oSelected);
         }
 
         /// <summary>
-        /// The job picked from the pending list; null when none.
+        /// The selected vehicle, as the vehicle hub last refreshed it; null when none.
         /// </summary>
         public Task<StorageJobSummary> GetSelectedVehicle()
         {
             Logger.Trace("[PendingModel:GetSelectedVehicle]");
 
-            return Task.FromResult(m_oSelectedVehicle);
+            return TinyIoCContainer.Current.Resolve<SearchModel>().GetSelectedVehicle();
         }
 
         #endregion

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using TinyIoC;
 using BririDex.Shared.Core.Diagnostics;
 using BririDex.Shared.Core.Utilities;
 using QuameFen.Shared.Core.Database;
@@ -18,14 +19,6 @@ namespace QuameFen.Shared.Core.Models.LotManager.Discharge
     /// </summary>
     public class DischargeModel : RangerModel
     {
-        #region Members
-        /// <summary>
-        /// The vehicle the user picked from the dischargeable list; the discharge and signature
-        /// screens read it back.
-        /// </summary>
-        protected StorageJobSummary m_oSelectedVehicle;
-        #endregion
-
         public DischargeModel()
             : base()
         {
@@ -35,29 +28,24 @@ namespace QuameFen.Shared.Core.Models.LotManager.Discharge
         #region UI Handlers
 
         /// <summary>
-        /// Remembers the vehicle picked from the dischargeable list (also as the configuration's
-        /// StorageJobID) and announces it (JobEvent.Selected), so that files taken now are stored
-        /// against it.
+        /// Hands the vehicle picked from the dischargeable list to the shared SearchModel, whose
+        /// selected vehicle the vehicle hub works on.
         /// </summary>
         public async Task UISearchResultSelectedHandler(StorageJobSummary oSelected)
         {
             Logger.Trace("[DischargeModel:UISearchResultSelectedHandler] oSelected=" + StringUtilities.ForceString(oSelected));
 
-            m_oSelectedVehicle = oSelected;
-            if (oSelected != null)
-            {
-                await SelectJob(oSelected.JobID);
-            }
+            await TinyIoCContainer.Current.Resolve<SearchModel>().UISearchResultSelectedHandler(oSelected);
         }
 
         /// <summary>
-        /// The vehicle picked from the dischargeable list; null when none.
+        /// The selected vehicle, as the vehicle hub last refreshed it; null when none.
         /// </summary>
         public Task<StorageJobSummary> GetSelectedVehicle()
         {
             Logger.Trace("[DischargeModel:GetSelectedVehicle]");
 
-            return Task.FromResult(m_oSelectedVehicle);
+            return TinyIoCContainer.Current.Resolve<SearchModel>().GetSelectedVehicle();
         }
 
         #endregion
