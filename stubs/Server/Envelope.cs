@@ -181,6 +181,26 @@ namespace LotManager.Server
             return null;
         }
 
+        /// <summary>
+        /// As CheckSession, and finds the job the request's JobID names: returns null and sets both
+        /// when they are found; otherwise the reply for a closed session or an unknown vehicle.
+        /// </summary>
+        public static JsonObject CheckJob(ServerState oState, JsonObject oReq, out Session oSession, out JobData oJob)
+        {
+            oJob = null;
+            JsonObject oError = CheckSession(oState, oReq, out oSession);
+            if (oError == null)
+            {
+                oJob = oState.FindJob(GetLong(oReq, "JobID"));
+                if (oJob == null)
+                {
+                    oError = Error(CODE_INVALID_REQUEST, "Unknown vehicle " + GetLong(oReq, "JobID"));
+                }
+            }
+
+            return oError;
+        }
+
         #endregion
     }
 }

@@ -12,16 +12,11 @@ namespace LotManager.Server.Handlers
         public static JsonObject Handle(ServerState oState, JsonObject oReq)
         {
             Session oSession;
-            JsonObject oError = Envelope.CheckSession(oState, oReq, out oSession);
+            JobData oJob;
+            JsonObject oError = Envelope.CheckJob(oState, oReq, out oSession, out oJob);
             if (oError != null)
             {
                 return oError;
-            }
-
-            JobData oJob = oState.FindJob(Envelope.GetLong(oReq, "JobID"));
-            if (oJob == null)
-            {
-                return Envelope.Error(Envelope.CODE_INVALID_REQUEST, "Unknown vehicle " + Envelope.GetLong(oReq, "JobID"));
             }
             LotData oLot = oState.FindLot(Envelope.GetLong(oReq, "LotID"));
             if (oLot == null)

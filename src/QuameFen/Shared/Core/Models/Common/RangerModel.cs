@@ -8,7 +8,6 @@ using BririDex.Shared.Core.UI.Alert;
 
 using QuameFen.Shared.Core.Database;
 using QuameFen.Shared.Core.Database.Common.AppEvents;
-using QuameFen.Shared.Core.Messenger;
 using QuameFen.Shared.Core.Models.AppEvents;
 using QuameFen.Shared.Core.Models.Outbox;
 using QuameFen.Shared.Core.UI.Alert;
@@ -62,20 +61,6 @@ namespace QuameFen.Shared.Core.Models.Common
             Logger.Trace("[RangerModel:SetConfigurationValue] sKey=" + sKey + " bSuccess=" + bSuccess.ToString());
 
             return bSuccess;
-        }
-
-        /// <summary>
-        /// Makes the job the selected one: stored as the configuration's StorageJobID and announced
-        /// (JobEvent.Selected), so that files taken now are stored against it.
-        /// </summary>
-        protected async Task SelectJob(long lJobID)
-        {
-            await SetConfigurationValue<long>(ConfigurationDataModel.STORAGE_JOB_ID, lJobID);
-
-            JobEventMessage oMessage = new JobEventMessage();
-            oMessage.JobEvent = JobEvent.Selected;
-            oMessage.StorageJobID = lJobID;
-            oMessage.Publish();
         }
 
         #endregion

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using BririDex.Shared.Core.Diagnostics;
 using BririDex.Shared.Core.Utilities;
 using QuameFen.Shared.Core.Database;
+using QuameFen.Shared.Core.Messenger;
 using QuameFen.Shared.Core.Models.Common;
 using QuameFen.Shared.Core.Models.Types;
 using QuameFen.Shared.Core.WebServices.Common;
@@ -20,7 +21,8 @@ namespace QuameFen.Shared.Core.Models.LotManager
     {
         #region Members
         /// <summary>
-        /// The vehicle picked from the results; every vehicle screen works on it.
+        /// The vehicle picked from the results, or handed on from the pending or dischargeable list;
+        /// every vehicle screen works on it.
         /// </summary>
         protected StorageJobSummary m_oSelectedVehicle;
 
@@ -51,7 +53,12 @@ namespace QuameFen.Shared.Core.Models.LotManager
             m_oSelectedVehicle = oSelected;
             if (oSelected != null)
             {
-                await SelectJob(oSelected.JobID);
+                await SetConfigurationValue<long>(ConfigurationDataModel.STORAGE_JOB_ID, oSelected.JobID);
+
+                JobEventMessage oMessage = new JobEventMessage();
+                oMessage.JobEvent = JobEvent.Selected;
+                oMessage.StorageJobID = oSelected.JobID;
+                oMessage.Publish();
             }
         }
 
