@@ -107,9 +107,9 @@ namespace BririDex.Shared.Core.App.Migration
 			Logger.Trace ("[BaseMigrator:IndexOfMatchingDataVersion] sDataVersion=" + StringUtilities.ForceString(sDataVersion));
 
 			if (sDataVersion != null && sDataVersion.Length > 0 && this.AppVersions != null) {
-				// Matches by prefix, so the list order decides the match; "1.2" also matches a
-				// stored "1.20.0".
-				iIndex = this.AppVersions.FindIndex(oAppVersion=> sDataVersion.StartsWith(oAppVersion.Version));
+				// Matches the whole version or a prefix ending at a build delimiter, so "1.2"
+				// matches "1.2.5" but not a stored "1.20.0".
+				iIndex = this.AppVersions.FindIndex(oAppVersion=> sDataVersion.Equals(oAppVersion.Version) || sDataVersion.StartsWith(oAppVersion.Version + BUILD_DELIMITER));
 			}
 			Logger.Trace ("[BaseMigrator:IndexOfMatchingDataVersion] iIndex=" + iIndex.ToString());
 
