@@ -19,6 +19,12 @@ namespace BririDex.Shared.Core.Communication.SignalR
         /// </summary>
         private readonly TimeSpan ConnectionResetInterval = TimeSpan.FromMinutes(10);
 
+        /// <summary>
+        /// Set when the last Connect request failed, so the periodic CheckAutoReconnect request
+        /// queues another Connect.
+        /// </summary>
+        private bool m_bRetryConnect;
+
         public string HostUrl { get; set; }
 
         public string HostHubName { get; set; }
@@ -141,10 +147,13 @@ namespace BririDex.Shared.Core.Communication.SignalR
 
                             await this.m_oSignalRClient.Connect();
 
+                            this.m_bRetryConnect = false;
                             success = true;
                         }
-                        catch(Exception)
+                        catch(Exception ex)
                         {
+                            this.TraceWriter?.WriteLine(ex);
+                            this.m_bRetryConnect = true;
                         }
 
                     }
@@ -153,6 +162,7 @@ namespace BririDex.Shared.Core.Communication.SignalR
                     {
                         try
                         {
+                            this.m_bRetryConnect = false;
                             if (this.m_oSignalRClient != null)
                             {
                                 await this.m_oSignalRClient.Disconnect();
@@ -211,6 +221,11 @@ namespace BririDex.Shared.Core.Communication.SignalR
 
                 case Requests.SignalRManagerRequestType.CheckAutoReconnect:
                     {
+                        if (this.m_bRetryConnect)
+                        {
+                            this.Tickle(new Requests.SignalRManagerRequest(){SignalRManagerRequestType = Requests.SignalRManagerRequestType.Connect});
+                        }
+
                         DateTime? last = this.m_oSignalRClient?.LastConnected;
                         // LastConnected is null until a connection has been made, so a client that
                         // never connected is never reset here.
