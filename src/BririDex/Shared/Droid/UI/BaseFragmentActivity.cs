@@ -344,7 +344,7 @@ namespace BririDex.Shared.Droid.UI
 		//-------------------------------------------------------------------
 		public override bool OnOptionsItemSelected(IMenuItem item)
 		{
-			bool bHandled = false;
+			bool bHandled = HandleActionBarMenu(item.ItemId);
 
 			// Delegate if not hadled.
 			if (bHandled == false) bHandled = base.OnOptionsItemSelected(item);
