@@ -111,8 +111,8 @@ namespace QuameFen.LotManager.Droid.UI.Admit
                 sPreviousBarcode = m_oSelectedVehicle.Barcode;
             }
 
-            // This can be null when nothing was selected. The flags below are still reset in that
-            // case.
+            // This can be null when nothing was selected. The edit flag below is still reset in
+            // that case.
             m_oSelectedVehicle = await TinyIoCContainer.Current.Resolve<PendingModel>().GetSelectedVehicle();
             if (m_oSelectedVehicle != null)
             {
@@ -146,7 +146,10 @@ namespace QuameFen.LotManager.Droid.UI.Admit
                 }
             }
 
-            m_bFirstTimePopulating = false;
+            if (m_oSelectedVehicle != null)
+            {
+                m_bFirstTimePopulating = false;
+            }
             m_bEditMode = false;
             Logger.Trace("[Admit.AdmitFragment:UfPopulateForm] Complete");
         }
