@@ -52,9 +52,14 @@ namespace QuameFen.LotManager.Droid.UI.Search
 
         System.Threading.ThreadPool.QueueUserWorkItem((o) => {
 
-          // Activity is null once the fragment is detached, so a result arriving after that fails
-          // here.
-          Activity.RunOnUiThread(() => {
+          // Activity is null once the fragment is detached, so a result arriving after that is
+          // only stored, not displayed.
+          Activity oActivity = Activity;
+          if (oActivity == null)
+          {
+            return;
+          }
+          oActivity.RunOnUiThread(() => {
             UfPopulateForm();
           });
         });
