@@ -98,17 +98,22 @@ namespace QuameFen.LotManager.Droid.UI.Signature
 
       Logger.Trace("[SignatureFragment:HandleActionBarMenu]");
 
-      // The save result is ignored and the activity closes either way, so a failed write loses the
-      // signature without notice.
+      // The activity closes only when the save succeeds; otherwise the user is told the signature
+      // was not saved and the screen stays open.
       if (oItem.ItemId == Resource.Id.MenuItem_Signature_Edit)
       {
         Logger.Trace("[SignatureFragment:HandleActionBarMenu] Edit");
 
         // Save
-        Signature.save(Signature, CloudFileName.CloudFileNameTypeEnum.SignatureJpeg, DateTime.Now, CompanyID, SessionID, JobID);
-
-        // Close
-        Activity.Finish();
+        if (Signature.save(Signature, CloudFileName.CloudFileNameTypeEnum.SignatureJpeg, DateTime.Now, CompanyID, SessionID, JobID))
+        {
+          // Close
+          Activity.Finish();
+        }
+        else
+        {
+          Toast.MakeText(Activity, "The signature could not be saved.", ToastLength.Long).Show();
+        }
       }
 
       // Returns false even after saving and closing, so the menu event is not reported as
