@@ -147,8 +147,13 @@ namespace QuameFen.LotManager.Droid.UI.Status
             List<StatusItem> oStatusItems = await GetListItems();
 
             // Activity can be null if the fragment is detached while loading.
-            Activity.RunOnUiThread(() =>
+            Activity oActivity = Activity;
+            if (oActivity == null)
+              return;
+            oActivity.RunOnUiThread(() =>
             {
+              if (Activity == null)
+                return;
               this.PopulateList(oStatusItems);
               m_oViewCoordinator.ShowGroup(CoordinatedViewType.Content);
             });
