@@ -242,7 +242,7 @@ namespace Android.Graphics
 
 		public int GetPixel(int x, int y)
 		{
-			if (x < 0 || y < 0 || x >= Width || y >= Height) throw new ArgumentException("x and y must be within the bitmap (" + Width + "x" + Height + ")");
+			if (x < 0 || y < 0 || x >= Width || y >= Height) throw new Java.Lang.IllegalArgumentException("x and y must be within the bitmap (" + Width + "x" + Height + ")");
 			return Pixels[y * Width + x];
 		}
 

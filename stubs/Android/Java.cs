@@ -76,6 +76,11 @@ namespace Java.Lang
 		public Exception(string message) : base(message) { }
 	}
 
+	public class IllegalArgumentException : Exception
+	{
+		public IllegalArgumentException(string message) : base(message) { }
+	}
+
 	public class Number : Object
 	{
 	}

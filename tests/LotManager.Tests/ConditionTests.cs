@@ -13,6 +13,8 @@ namespace LotManager.Tests
             App.Open(sHub, "Condition");
             App.Do("wait ConditionActivity", "touch mImageView 20 20", "screen");
             Assert.Empty(App.Server.State.FindJob(4003).ConditionItems);
+            // A finger dragged off the diagram and lifted outside it picks nothing.
+            Assert.Contains("ConditionActivity", App.Do("draw mImageView 150,90 5000,5000", "screen"));
 
             App.Do("touch mImageView 150 90", "wait ConditionItemSaveActivity", "select VehicleConditionItemDamageLevel Moderate/body",
                 "type vehicleconditionitemsavenotes Hood dent", "tap vehicleconditionitemsaveadd", "wait ConditionActivity", "pause", "tap mButtonToggle", "wait Hood dent");

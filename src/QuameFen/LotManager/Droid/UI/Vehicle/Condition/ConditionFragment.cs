@@ -182,7 +182,16 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
                 case MotionEventActions.Down:   
                     break;
                 case MotionEventActions.Up:
-                    int iTouchColor = GetHotspotColor( Resource.Id.mImageHotspot, iTouchX, iTouchY);
+                    int iTouchColor;
+                    try
+                    {
+                        iTouchColor = GetHotspotColor( Resource.Id.mImageHotspot, iTouchX, iTouchY);
+                    }
+                    catch( Java.Lang.IllegalArgumentException )
+                    {
+                        // A release outside the image has no pixel to read, so the tap does nothing.
+                        break;
+                    }
                     Logger.Trace("[ConditionFragment:OnTouch] iTouchColor=0x" + iTouchColor.ToString("X"));
                     Logger.Trace( "[ConditionFragment:OnTouch] iTouchColor=" + new Android.Graphics.Color(iTouchColor).ToString() );
                     Logger.Trace( "[ConditionFragment:OnTouch] Color.Blue=0x" + Android.Graphics.Color.Blue.ToArgb().ToString( "X" ) );
@@ -271,7 +280,10 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
             Logger.Trace( "[ConditionFragment:PerformListCondition]" );
             if( ListConditionPrepare() )
             {
-                m_eSavedContentView = m_oViewCoordinator.CurrentID;
+                if( m_oViewCoordinator.CurrentID != VehicleConditionViewType.Activity )
+                {
+                    m_eSavedContentView = m_oViewCoordinator.CurrentID;
+                }
 
                 m_oViewCoordinator.ShowGroup( VehicleConditionViewType.Activity );
 
@@ -438,9 +450,8 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
                     {
                         foreach( ConditionResult oResult in m_oSearchResults )
                         {
-                            // A record that fails to format is logged and left out. Later rows
-                            // then shift up, so a list tap index no longer matches
-                            // m_oSearchResults.
+                            // A record that fails to format is logged and shown with its raw
+                            // values, so each row index still matches m_oSearchResults.
                             try
                             {
                                 Logger.Trace( "[ConditionFragment:PopulateList] ADD ITEM" );
@@ -463,6 +474,10 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
                             {
                                 Logger.Trace( "[ConditionFragment:PopulateList] EXCEPTION E=" + oException );
                                 Logger.Trace( "[ConditionFragment:PopulateList] oResult=" + ForceString( oResult ) );
+                                oData.Add( CreateListItem( 0, oResult?.Section,
+                                    "Damage Level: " + oResult?.DamageLevel,
+                                    "Notes: " + oResult?.Notes,
+                                    "" ) );
                             }
                         }
                     }
