@@ -159,7 +159,7 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
             // Get the selected vehicle.
             m_oSelectedVehicle = await TinyIoCContainer.Current.Resolve<SearchModel>().GetSelectedVehicle();
             // With no selected vehicle the spinners are never populated, and a later save
-            // dereferences m_oSelectedVehicle.
+            // is refused with an error dialog.
             if (m_oSelectedVehicle != null)
             {
                 Logger.Trace("[EditSummaryFragment:UfPopulateForm] m_oSelectedVehicle=" + StringUtilities.ForceString(m_oSelectedVehicle));
@@ -231,8 +231,10 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
 
             try
             {
-                // Each value is the code of the current spinner selection; GetSelected returning
-                // null would throw past the ArgumentException handler.
+                // Each value is the code of the current spinner selection; a missing vehicle or
+                // selection is reported through the ArgumentException handler.
+                if (m_oSelectedVehicle == null || m_oAssessmentListManager.GetSelected() == null || m_oDrivableListManager.GetSelected() == null || m_oDamageLevelListManager.GetSelected() == null)
+                    throw new ArgumentException("The vehicle details have not finished loading.");
                 oSaveConditionSummary = new SaveConditionSummaryRequest
                 {
                     JobID = m_oSelectedVehicle.JobID,
