@@ -88,9 +88,9 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
                 string sAssessment = oAssessment == null ? "" : oAssessment.Display;
 
                 VehicleConditionSummaryDrivableCodeTable oCodeTableDrivable = new VehicleConditionSummaryDrivableCodeTable();
-                // The drivable code is upper-cased before matching; a null DrivableType would
-                // throw here.
-                CodeTableElement<string, string> oDrivable = oCodeTableDrivable.Match(oSelectedVehicle.DrivableType.ToUpper());
+                // The drivable code is upper-cased before matching; a null DrivableType has no
+                // match.
+                CodeTableElement<string, string> oDrivable = oSelectedVehicle.DrivableType == null ? null : oCodeTableDrivable.Match(oSelectedVehicle.DrivableType.ToUpper());
                 string sDrivable = oDrivable == null ? "" : oDrivable.Display;
 
                 VehicleOverallDamageLevelCodeTable oCodeTableDamageLevel = new VehicleOverallDamageLevelCodeTable();
