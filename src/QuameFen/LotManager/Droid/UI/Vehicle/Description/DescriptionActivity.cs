@@ -313,6 +313,11 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Description
 			try
 			{
 				//-----------------
+				if (m_oSelectedVehicle == null || m_oVehicleColorListManager == null)
+				{
+					throw new System.ArgumentException("No vehicle is selected.");
+				}
+
 				UpdateDescriptionRequest oDescriptionUpdate = new UpdateDescriptionRequest() 
 				{
 					JobID = m_oSelectedVehicle.JobID,
