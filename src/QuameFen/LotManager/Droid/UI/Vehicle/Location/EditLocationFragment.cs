@@ -192,6 +192,9 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Location
             Logger.Trace("[EditLocationFragment:SavePrepare]");
             try
             {
+                if (m_oSelectedVehicle == null || m_oLotListManager.GetSelected() == null)
+                    throw new ArgumentException("A vehicle and a lot must be selected.");
+
                 // Row and slot default to an empty string when the text boxes cannot be read;
                 // Validate decides whether that is acceptable.
                 oSaveLocation = new UpdateLocationRequest()
@@ -209,8 +212,8 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Location
             catch (ArgumentException e)
             {
 
-                // Only ArgumentException is caught, so other exceptions (for example from a
-                // missing vehicle or lot) propagate to the click handler.
+                // Only ArgumentException is caught; a missing vehicle or lot is reported
+                // through it as well.
                 new global::Android.App.AlertDialog.Builder(Activity)
                     .SetTitle("Save Error")
                     .SetMessage(e.Message)
