@@ -51,7 +51,8 @@ namespace QuameFen.Shared.Core.CodeTables
             {
                 base.Add(new CodeTableElement<string, string>("Clear", STATUS_CLEAR, 10));
             }
-            else if (!sCurrentStatus.ToUpper().Equals(STATUS_UNASSIGNED))
+            else if (!sCurrentStatus.ToUpper().Equals(STATUS_UNASSIGNED) &&
+                !sCurrentStatus.ToUpper().Equals(STATUS_CANCEL))
             {
                 base.Add(new CodeTableElement<string, string>("Assigned", STATUS_ASSIGNED, 10));
                 base.Add(new CodeTableElement<string, string>("Unassigned", STATUS_UNASSIGNED, 20));
