@@ -703,7 +703,14 @@ namespace QuameFen.Shared.Core.Database.PrivateProperty.Violations
                                     Logger.Trace($"[ViolationDataModel:DeleteOldIsDeletedViolations] DELETE THIS VIOLATION.  violation.ViolationID={violation.ViolationID}");
                                     // The return value of the delete is not checked, so numDeleted
                                     // counts attempts rather than confirmed deletions.
-                                    await DeleteViolation(violation);
+                                    if (violation.ViolationID == 0)
+                                    {
+                                        await DeleteOfflineViolation(violation.OfflineID);
+                                    }
+                                    else
+                                    {
+                                        await DeleteViolation(violation);
+                                    }
                                     numDeleted++;
                                 }
                             }
