@@ -978,8 +978,8 @@ namespace QuameFen.Shared.Core.Models.Dropbox
                 var sPath = oCloudFileName.getRemotePath() + oCloudFileName.getFilename();
                 long lJobID = 0;
                 // A value that does not parse leaves the ID at 0. The job ID is taken from the
-                // file name's session ID field.
-                long.TryParse(oCloudFileName.getSessionId(), out lJobID);
+                // file name's job ID field.
+                long.TryParse(oCloudFileName.JobId, out lJobID);
                 long lViolationID = 0;
                 long.TryParse(oCloudFileName.getViolationId(), out lViolationID);
 
