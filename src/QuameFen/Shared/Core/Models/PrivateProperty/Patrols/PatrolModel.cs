@@ -1364,9 +1364,10 @@ namespace QuameFen.Shared.Core.Models.PrivateProperty.Patrols
                 Trace($"[PatrolModel:ExecuteCancelJobs] EXEPTION E={oException}");
             }
 
-            // Success is set after the call regardless of its outcome or an exception, so a
-            // cancel-jobs message is always reported as sent and removed from the outbox.
-            oResult.Success = true;
+            // A host-reported error (Executed but not Success) is treated as final, so the
+            // cancel-jobs message is removed from the outbox. A call that never reached the host
+            // stays unsuccessful and the message is kept for retry.
+            oResult.Success = oResult.Success || oResult.Executed;
 
             Trace($"[PatrolModel:ExecuteCancelJobs] oResult={oResult}");
             return oResult;
