@@ -34,7 +34,14 @@ namespace QuameFen.Shared.Droid.Barcode
     {
       ThreadPool.QueueUserWorkItem(async _ =>
       {
-        await ScanNow(oActivity, oCallback);
+        try
+        {
+          await ScanNow(oActivity, oCallback);
+        }
+        catch (Exception oException)
+        {
+          Logger.Trace("[CameraBarcodeScanner:ScanBarcodeAsync] Exception=" + oException);
+        }
       });
 
       return true;
