@@ -159,7 +159,16 @@ namespace QuameFen.Shared.Droid.UI.AppAlerts
         // the reload finishes.
         Activity.RunOnUiThread(async () =>
         {
-          await Refresh();
+          try
+          {
+            await Refresh();
+          }
+          catch (Exception e)
+          {
+            Logger.Trace("[RangerAppAlertsFragment:HandleActionBarMenu] EXCEPTION E=" + e);
+
+            ViewCoordinator.ShowGroup(CoordinatedViewType.Content);
+          }
         });
 
         bHandled = true;
