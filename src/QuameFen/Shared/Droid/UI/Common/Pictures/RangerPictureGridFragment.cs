@@ -379,12 +379,13 @@ namespace QuameFen.Shared.Droid.UI.Common.Pictures
                     m_sImageUrls = null;
                 }
                 // Reached in both branches, so the indicator is replaced by the grid even when no
-                // URLs arrived. After an exception it is not reached, and the indicator stays up.
+                // URLs arrived. After an exception the catch below completes the load instead.
                 LoadUrlsComplete();
             }
             catch (Exception oException)
             {
                 Logger.Trace("[RangerPictureGridFragment:LoadUrlsExecute] ERROR=" + oException.Message);
+                LoadUrlsComplete();
             }
             //
             Logger.Trace("[RangerPictureGridFragment:LoadUrlsExecute] bSuccess=" + bSuccess);
