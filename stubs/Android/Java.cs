@@ -159,6 +159,11 @@ namespace Java.Text
 			RoundingMode = Java.Math.RoundingMode.HalfEven;
 		}
 
+		/// <summary>The symbols are the US ones whatever is asked: this stand-in formats with the invariant culture.</summary>
+		public DecimalFormat(string pattern, DecimalFormatSymbols symbols) : this(pattern)
+		{
+		}
+
 		public Java.Math.RoundingMode RoundingMode { get; set; }
 
 		public string Format(Java.Lang.Object number)
@@ -191,5 +196,20 @@ namespace Java.Text
 			if (bAlwaysDot) oResult.Append('.');
 			return oResult.ToString();
 		}
+	}
+
+	public class DecimalFormatSymbols : Java.Lang.Object
+	{
+		public DecimalFormatSymbols(Java.Util.Locale locale)
+		{
+		}
+	}
+}
+
+namespace Java.Util
+{
+	public class Locale : Java.Lang.Object
+	{
+		public static readonly Locale Us = new Locale();
 	}
 }

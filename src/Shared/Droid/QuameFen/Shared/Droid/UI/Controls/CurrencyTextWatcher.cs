@@ -127,7 +127,7 @@ namespace Shared.Droid.QuameFen.Shared.Droid.UI.Controls
 		{
 			BigDecimal parsed = new BigDecimal(str);
 
-			DecimalFormat formatter = new DecimalFormat(prefix + "#,###");
+			DecimalFormat formatter = new DecimalFormat(prefix + "#,###", new DecimalFormatSymbols(Java.Util.Locale.Us));
 			return formatter.Format(parsed);
 		}
 
@@ -148,7 +148,7 @@ namespace Shared.Droid.QuameFen.Shared.Droid.UI.Controls
 			BigDecimal parsed = new BigDecimal(str);
 			// The pattern keeps as many decimals as were typed, up to two, so "1234.5" becomes
 			// "1,234.5" and a trailing "1." stays "1.".
-			DecimalFormat formatter = new DecimalFormat(prefix + "#,###." + getDecimalPattern(str));
+			DecimalFormat formatter = new DecimalFormat(prefix + "#,###." + getDecimalPattern(str), new DecimalFormatSymbols(Java.Util.Locale.Us));
 			// Rounding down truncates a third decimal: "1.239" becomes "1.23".
 			formatter.RoundingMode = RoundingMode.Down;
 
