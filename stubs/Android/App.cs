@@ -304,6 +304,9 @@ namespace Android.App
 		public bool IsShowing { get; private set; }
 		public bool Cancelable { get; set; } = true;
 
+		/// <summary>Raised when the dialog is cancelled (back), not when a button closes it.</summary>
+		public event EventHandler CancelEvent;
+
 		public virtual void Show()
 		{
 			IsShowing = true;
@@ -319,6 +322,7 @@ namespace Android.App
 		public virtual void Cancel()
 		{
 			Dismiss();
+			CancelEvent?.Invoke(this, EventArgs.Empty);
 		}
 
 		public void SetCancelable(bool flag)

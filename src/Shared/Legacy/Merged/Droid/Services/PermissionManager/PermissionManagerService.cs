@@ -96,10 +96,14 @@ namespace Shared.Legacy.Merged.Droid.Services.PermissionManager
 														tcs.TrySetResult(true);
 													})
 													.Show();
+								alert.CancelEvent += (sender, args) =>
+								{
+									Logger.Trace("[PermissionManagerService:CheckAndRequestPermission] Rationale cancelled");
+									tcs.TrySetResult(false);
+								};
 
-								// Waits until OK is pressed; the dialog sets no negative button or
-								// cancel handler, so dismissing it another way leaves this await
-								// pending.
+								// Waits until OK is pressed or the dialog is cancelled by the back
+								// button or a tap outside it.
 								var rationaleAcknowledged = await tcs.Task;
 								Logger.Trace($"[PermissionManagerService:CheckAndRequestPermission] rationaleAcknowledged={rationaleAcknowledged}");
 							}
