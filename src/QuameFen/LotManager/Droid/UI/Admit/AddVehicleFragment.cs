@@ -219,6 +219,9 @@ namespace QuameFen.LotManager.Droid.UI.Admit
 
       try
       {
+        if (m_oLotListManager.GetSelected() == null)
+          throw new System.ArgumentException("A lot must be selected.");
+
         PendingVehicle oNewVehicle = new PendingVehicle
         {
           LotID = m_oLotListManager.GetSelected().ID > 0 ? m_oLotListManager.GetSelected().ID.ToString() : "",

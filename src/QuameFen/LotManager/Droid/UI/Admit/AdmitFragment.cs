@@ -237,6 +237,9 @@ namespace QuameFen.LotManager.Droid.UI.Admit
 
             try
             {
+                if (m_oLotListManager.GetSelected() == null)
+                    throw new ArgumentException("A lot must be selected.");
+
                 PendingVehicle oVehicle = new PendingVehicle();
                 oVehicle.JobID = m_oSelectedVehicle.JobID.ToString();
                 oVehicle.LotID = m_oLotListManager.GetSelected().ID.ToString();

@@ -178,6 +178,9 @@ namespace QuameFen.LotManager.Droid.UI.InventoryCheck
 			{
 				InventoryCheckModel oInventoryCheckModel = TinyIoC.TinyIoCContainer.Current.Resolve<InventoryCheckModel>();
 
+				if (m_oSelectedVehicle == null || m_oLotListManager.GetSelected() == null)
+					throw new ArgumentException("A vehicle and a lot must be selected.");
+
 				oVehicle = new SaveVehicleRequest
 				{
 					JobID = m_oSelectedVehicle.JobID,
