@@ -49,7 +49,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
       {
         // Looked up by raw resource id; it must be the same id PopulateList uses, or the click
         // handler and adapter act on different views.
-        var oListView = View.FindViewById<ListView>(2131230921);
+        var oListView = View.FindViewById<ListView>(Resource.Id.ranger_fragment_main_list);
 
         oListView.ItemClick += (sender, e) =>
         {
@@ -130,7 +130,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
     {
       // Searches the whole activity, not just this fragment's view; if the list is not found no
       // menu is built.
-      ListView oListView = Activity.FindViewById<ListView>(2131230921);
+      ListView oListView = Activity.FindViewById<ListView>(Resource.Id.ranger_fragment_main_list);
 
       if (oListView != null)
       {
@@ -141,7 +141,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
         oList.Add(new MainListItem()
         {
           Id = (int)ListOption.Admit,
-          ImageId1 = 2131165214,
+          ImageId1 = Resource.Drawable.main_menu_admit,
           Line1 = "Admit / Pending",
           Line2 = "Add vehicles to the lot"
         });
@@ -149,7 +149,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
         oList.Add(new MainListItem()
         {
           Id = (int)ListOption.Discharge,
-          ImageId1 = 2131165220,
+          ImageId1 = Resource.Drawable.main_menu_discharge,
           Line1 = "Discharge",
           Line2 = "Remove vehicles from the lot"
         });
@@ -157,7 +157,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
         oList.Add(new MainListItem()
         {
           Id = (int)ListOption.Search,
-          ImageId1 = 2131165216,
+          ImageId1 = Resource.Drawable.main_menu_search,
           Line1 = "Search",
           Line2 = "Look-up an exising vehicle to update its condition"
         });
@@ -165,7 +165,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
         oList.Add(new MainListItem()
         {
           Id = (int)ListOption.Inventory,
-          ImageId1 = 2131165221,
+          ImageId1 = Resource.Drawable.main_menu_inventory,
           Line1 = "Inventory",
           Line2 = "Walk the lot to verify the location and condition of every vehicle"
         });
@@ -173,7 +173,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
         oList.Add(new MainListItem()
         {
           Id = (int)ListOption.Settings,
-          ImageId1 = 2131165218,
+          ImageId1 = Resource.Drawable.main_menu_settings,
           Line1 = "Settings",
           Line2 = "Options and configuration"
         });
@@ -181,7 +181,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
         oList.Add(new MainListItem()
         {
           Id = (int)ListOption.Advanced,
-          ImageId1 = 2131165222,
+          ImageId1 = Resource.Drawable.main_menu_advanced,
           Line1 = "Advanced",
           Line2 = "View the application event log"
         });
@@ -189,7 +189,7 @@ namespace QuameFen.LotManager.Droid.UI.Main
         oList.Add(new MainListItem()
         {
           Id = (int)ListOption.Logout,
-          ImageId1 = 2131165219,
+          ImageId1 = Resource.Drawable.main_menu_logout,
           Line1 = "Logout",
           Line2 = "Disconnect from " + Resources.GetString(Resource.String.entity_shortname)
         });

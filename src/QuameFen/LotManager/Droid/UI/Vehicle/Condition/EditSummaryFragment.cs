@@ -124,8 +124,8 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
                 Activity,
                 View.FindViewById<Android.Widget.Spinner>(Resource.Id.spinnerEditSummaryDataAssessment),
                 new VehicleConditionSummaryAssessmentCodeTable(),
-                2131361858,
-                2131230984
+                Resource.Layout.common_spinneritem_singleline,
+                Resource.Id.common_spinneritem_singleline_text
                 );
 
             // Drivable is keyed by string here; the stored value is passed without the
@@ -134,8 +134,8 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
                 Activity,
                 View.FindViewById<Android.Widget.Spinner>(Resource.Id.spinnerEditSummaryDataDrivable),
                 new VehicleConditionSummaryDrivableCodeTable(),
-                2131361858,
-                2131230984
+                Resource.Layout.common_spinneritem_singleline,
+                Resource.Id.common_spinneritem_singleline_text
                 );
 
             // Damage level is keyed by long, matching the value produced by MapOverallDamageLevel.
@@ -143,8 +143,8 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Condition
                 Activity,
                 View.FindViewById<Android.Widget.Spinner>(Resource.Id.spinnerEditSummaryDataDamageLevel),
                 new VehicleOverallDamageLevelCodeTable(),
-                2131361858,
-                2131230984
+                Resource.Layout.common_spinneritem_singleline,
+                Resource.Id.common_spinneritem_singleline_text
                 );
 
         }
