@@ -219,10 +219,10 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Note
 			Logger.Trace("[NoteAddFragment:NoteSuccess]");
 
 			// Close the screen on the UI thread
-			((Activity)this.Activity).RunOnUiThread(() =>
+			this.Activity.RunOnUiThread(() =>
 			{
 				Logger.Trace("[NoteAddFragment:NoteAddSuccess] Note Added");
-				((Activity)this.Activity).Finish();
+				this.Activity.Finish();
 			});
 		}
 
@@ -237,7 +237,7 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Note
 			// indicator is left visible.
 			if (!WebServiceErrorHandler.Handled(this.Activity, iErrorCode))
 			{
-				((Activity)this.Activity).RunOnUiThread(() =>
+				this.Activity.RunOnUiThread(() =>
 				{
 					new AlertDialog.Builder(this.Activity)
 							.SetTitle("Note Add Failure")

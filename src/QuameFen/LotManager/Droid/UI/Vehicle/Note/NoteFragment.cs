@@ -240,7 +240,7 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Note
 			m_oSearchResults = oResults;
 
 			// Update UI, hide "Please Wait" and show information			
-			((Activity)this.Activity).RunOnUiThread(() =>
+			this.Activity.RunOnUiThread(() =>
 			{
 				Logger.Trace("[NoteFragment:NoteSuccess] Populate the list");
 				PopulateList();
@@ -260,7 +260,7 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Note
 			// visible, because the Content group is only restored in the branch below.
 			if (!WebServiceErrorHandler.Handled(this.Activity, iErrorCode))
 			{
-				((Activity)this.Activity).RunOnUiThread(() =>
+				this.Activity.RunOnUiThread(() =>
 				{
 					new AlertDialog.Builder(this.Activity)
 							.SetTitle("Note Failure")
@@ -300,7 +300,7 @@ namespace QuameFen.LotManager.Droid.UI.Vehicle.Note
 
 			// Looked up through the activity rather than this fragment's view, so it depends on
 			// the inflated list being attached to the activity's window.
-			ListView oListView = ((Activity)this.Activity).FindViewById<ListView>(Resource.Id.ActivityContent);
+			ListView oListView = this.Activity.FindViewById<ListView>(Resource.Id.ActivityContent);
 			if (oListView != null)
 			{
 				using (JavaList<IDictionary<string, object>> oData = new JavaList<IDictionary<string, object>>())
