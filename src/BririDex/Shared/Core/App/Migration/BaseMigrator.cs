@@ -110,6 +110,10 @@ namespace BririDex.Shared.Core.App.Migration
 				// Matches the whole version or a prefix ending at a build delimiter, so "1.2"
 				// matches "1.2.5" but not a stored "1.20.0".
 				iIndex = this.AppVersions.FindIndex(oAppVersion=> sDataVersion.Equals(oAppVersion.Version) || sDataVersion.StartsWith(oAppVersion.Version + BUILD_DELIMITER));
+				// A version with no entry of its own matches the last entry older than it.
+				if (iIndex < 0 && Version.TryParse(sDataVersion, out var oDataVersion)) {
+					iIndex = this.AppVersions.FindLastIndex(oAppVersion=> Version.TryParse(oAppVersion.Version, out var oVersion) && oVersion < oDataVersion);
+				}
 			}
 			Logger.Trace ("[BaseMigrator:IndexOfMatchingDataVersion] iIndex=" + iIndex.ToString());
 
@@ -125,8 +129,8 @@ namespace BririDex.Shared.Core.App.Migration
 			bool bSuccess = true;
 
 			var iDataVersion = this.IndexOfMatchingDataVersion (sDataVesion);
-			// With no match the index is -1 and becomes 0, so every migration runs from the first
-			// entry.
+			// With no match (a version older than every entry) the index is -1 and becomes 0, so
+			// every migration runs from the first entry.
 			iDataVersion++; // Must be ONE PAST the current version to run migration
 
 			Logger.Trace ("[BaseMigrator:Migrate] First Migration iDataVersion=" + iDataVersion.ToString());

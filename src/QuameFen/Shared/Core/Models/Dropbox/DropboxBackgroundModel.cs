@@ -1115,9 +1115,9 @@ namespace QuameFen.Shared.Core.Models.Dropbox
             {
                 var sFolder = TinyIoCContainer.Current.Resolve<ILocalFileSystem>().UploadFolderName;
 
-                // The pattern is "*_T" + ID + "*", so the ID is matched as a substring. For
-                // example, ID "12" also matches a file carrying "_T123".
-                var sMatchExpression = "*_T" + offlineId + "*";
+                // The temporary ID is the last field of a name, so "*_T" + ID + ".*" matches that
+                // ID alone: ID "12" does not match a file carrying "_T123".
+                var sMatchExpression = "*_T" + offlineId + ".*";
                 Logger.Trace("[DropboxBackgroundModel:GetFilesWithTemporaryId] sMatchExpression=" +
                              sMatchExpression);
                 var oFileSystemManager = new FileSystemManager();
